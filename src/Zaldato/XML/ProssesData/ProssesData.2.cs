@@ -3,7 +3,6 @@ namespace Zaldato.XML.ProssesData {
     using System.Xml.Schema;
     using System.ComponentModel;
     using System;
-    using System.Windows.Forms;
     using System.Linq;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.1432")]
