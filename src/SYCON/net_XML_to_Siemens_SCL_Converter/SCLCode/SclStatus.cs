@@ -97,10 +97,10 @@ namespace SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                         break;
 
                     case "output":
-                        inOutCodeLines.OutputSignalCode += s.ToSclCode(false, currentSignals.InputCodeLength);
+                        inOutCodeLines.OutputSignalCode += s.ToSclCode(false, currentSignals.OutputCodeLength);
                         currentSignals.OutputCodeLength += 16;
 
-                        inOutCodeLines.OutputSignalCode += s.SignalLength;
+                        inOutCodeLines.OutputCodeLength += s.SignalLength;
                         break;
                 }
             }

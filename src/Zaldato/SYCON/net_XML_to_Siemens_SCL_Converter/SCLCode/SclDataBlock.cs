@@ -205,6 +205,10 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                         break;
                 }
             }
+
+            // A block's length is whole bytes, also when it ends with BOOLs.
+            inOutSignals.InputCodeLength = Math.Ceiling(inOutSignals.InputCodeLength);
+            inOutSignals.OutputCodeLength = Math.Ceiling(inOutSignals.OutputCodeLength);
             return inOutSignals;
         }
 
@@ -230,10 +234,14 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 // after exiting the for-loop, and previousSignal is not null ...
                 if ((int)previousSignal.SignalAccessPath != (int)signal.SignalAccessPath)
                 {
-                    // This raises the length to the next fraction step, not to a whole byte. For
-                    // example, 3.2 becomes 4.2.
-                    signalCodeLength++; // we need a new byte for the upcoming BOOL-variable
+                    // The partly used byte counts whole, so 3.2 becomes 4.
+                    signalCodeLength = Math.Ceiling(signalCodeLength); // we need a new byte for the upcoming BOOL-variable
                 }
+            }
+            else if (signal.SignalLength >= 1)
+            {
+                // Any other signal starts at the next whole byte after BOOLs.
+                signalCodeLength = Math.Ceiling(signalCodeLength);
             }
 
             // The gap is the XML offset minus the expected offset, truncated. For example, a
@@ -248,8 +256,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 signalCodeLength += (uint)fillByteAmount;
             }
 
-            // Only multi-byte types are aligned. The odd remainder is added, so 5 becomes 6, while
-            // a fractional length such as 5.3 shifts by 1.3.
+            // Only multi-byte types are aligned. The odd remainder is added, so 5 becomes 6.
             if (signal.SignalLength > 1) // BOOL is 0.1
                 signalCodeLength += signalCodeLength % 2; //allign code if code length is odd, because of offset or BOOL before, STRING+WSTRING are 4+2Bytes(ARRAY[0..1])
         }

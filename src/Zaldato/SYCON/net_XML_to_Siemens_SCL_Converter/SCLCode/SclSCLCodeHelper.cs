@@ -90,11 +90,9 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
 
             splittedSclArray = Regex.Split(splittedSclArray, "\\]")[0];
 
-            // This returns the upper bound, not the element count. For example, "ARRAY[0..2] of
-            // Byte" gives 2 although the array holds 3 bytes. A failed parse gives 0.
-            UInt32.TryParse(splittedSclArray, out var r);
-
-            return r;
+            // The arrays start at 0, so the element count is the upper bound plus one. For example,
+            // "ARRAY[0..2] of Byte" gives 3. A failed parse gives 0.
+            return UInt32.TryParse(splittedSclArray, out var r) ? r + 1 : 0;
         }
 
         /// <summary>
@@ -265,7 +263,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
             string signalName = GenerateSignalName(useModuleNames);
             // The invariant culture keeps the decimal point, so an offset such as 3.5 is not
             // written as "3,5".
-            sclCode += string.Format(System.Globalization.CultureInfo.InvariantCulture, "      {0} : {1}; // Offset(XML/SCL): {2}/{3}; XML Type: {4}{5}", signalName, SclDataType, Math.Round(SignalAccessPath, 1), currentOffset, XmlDataType, Environment.NewLine);
+            sclCode += string.Format(System.Globalization.CultureInfo.InvariantCulture, "      {0} : {1}; // Offset(XML/SCL): {2}/{3}; XML Type: {4}{5}", signalName, SclDataType, Math.Round(SignalAccessPath, 1), Math.Round(currentOffset, 1), XmlDataType, Environment.NewLine);
 
             return sclCode;
         }
