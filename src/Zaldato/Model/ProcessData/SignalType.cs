@@ -64,7 +64,7 @@ namespace Zaldato.Model.ProcessData
 				case SignalDataType.unsigned64:
 					return 8;
 				case SignalDataType.real32:
-					return 8;
+					return 4;
 				case SignalDataType.real64:
 					return 8;
 				case SignalDataType.@string:
@@ -214,8 +214,9 @@ namespace Zaldato.Model.ProcessData
 				case SignalDataType.real64:
 					return BitConverter.ToDouble(data, (int)bitOffset);
 				case SignalDataType.@string:
+				case SignalDataType.wstring:
 					// Yields hyphen-separated hex pairs of the bytes, e.g. {0x41, 0x42} gives
-					// "41-42". wstring has no case here and throws.
+					// "41-42".
 					return BitConverter.ToString(data, (int)bitOffset);
 				default:
 					throw new Exception();
@@ -459,7 +460,7 @@ namespace Zaldato.Model.ProcessData
 			}
 			else
 			{
-				// bool has no byte form here and throws. So do long, byte and any unlisted type.
+				// bool has no byte form here and throws. So do byte and any unlisted type.
 				if (t == typeof(bool))
 					throw new Exception();
 				else if (t == typeof(char))
@@ -474,6 +475,8 @@ namespace Zaldato.Model.ProcessData
 					return BitConverter.GetBytes((short)data);
 				else if (t == typeof(uint))
 					return BitConverter.GetBytes((uint)data);
+				else if (t == typeof(long))
+					return BitConverter.GetBytes((long)data);
 				else if (t == typeof(ulong))
 					return BitConverter.GetBytes((ulong)data);
 				else if (t == typeof(ushort))

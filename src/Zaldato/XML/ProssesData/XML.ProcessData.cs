@@ -174,7 +174,11 @@ namespace Zaldato.XML.ProssesData {
                 this.type = 23;
             }
 
-            this.value = Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(data.ToString()));
+            // Text is stored as UTF-16; every other type as the bytes that ConvertToObject reads.
+            this.value = Convert.ToBase64String(data is string ? System.Text.Encoding.Unicode.GetBytes((string)data)
+                                                : data is bool ? BitConverter.GetBytes((bool)data)
+                                                : data is byte ? new[] { (byte)data }
+                                                : Zaldato.Model.ProcessData.SignalType.GetBytes(data));
         }
     }
     
