@@ -18,8 +18,8 @@ namespace Infralution.Localization.Wpf
     public class ResxExtension : MarkupExtension
     {
         private static readonly List<ResxExtension> activeExtensions = new List<ResxExtension>();
+        private static readonly Dictionary<string, ResourceManager> resourceManagers = new Dictionary<string, ResourceManager>();
 
-        private ResourceManager resourceManager;
         private WeakReference target;
         private DependencyProperty targetProperty;
 
@@ -47,12 +47,17 @@ namespace Infralution.Localization.Wpf
         }
 
         /// <summary>
-        /// The string in the current UI culture; the resources are those of the program.
+        /// The string in the current UI culture; the resources are those of the program, loaded once
+        /// for all extensions that name them.
         /// </summary>
         private string GetValue()
         {
-            if (resourceManager == null)
+            ResourceManager resourceManager;
+            if (!resourceManagers.TryGetValue(ResxName, out resourceManager))
+            {
                 resourceManager = new ResourceManager(ResxName, Assembly.GetEntryAssembly());
+                resourceManagers.Add(ResxName, resourceManager);
+            }
             return resourceManager.GetString(Key, CultureManager.UICulture) ?? Key;
         }
 
