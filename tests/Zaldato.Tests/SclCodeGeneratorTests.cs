@@ -5,12 +5,12 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 using Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter;
+using Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode;
 
 namespace Zaldato.Tests
 {
     /// <summary>
-    /// The generator reports through one static action, so all of its runs stay in this class,
-    /// which xunit runs one test at a time.
+    /// Each conversion runs on its own worker thread and reports to the action it was given.
     /// </summary>
     public class SclCodeGeneratorTests : IDisposable
     {
@@ -68,19 +68,25 @@ namespace Zaldato.Tests
         List<string> Convert(string inputFile, string templateFile, bool useModuleNames = false)
         {
             var reports = new List<string>();
+            Assert.True(Start(inputFile, templateFile, reports.Add, useModuleNames).Wait(TimeSpan.FromSeconds(30)));
+            return reports;
+        }
+
+        /// <summary>Starts a conversion and returns the event that onFinished sets.</summary>
+        ManualResetEventSlim Start(string inputFile, string templateFile, Action<string> report, bool useModuleNames = false)
+        {
             var finished = new ManualResetEventSlim();
             var previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new InlineContext());
             try
             {
-                SclCodeGenerator.GenerateCodeAsync(inputFile, OutputDirectory, templateFile, reports.Add, useModuleNames, finished.Set);
+                SclCodeGenerator.GenerateCodeAsync(inputFile, OutputDirectory, templateFile, report, useModuleNames, finished.Set);
             }
             finally
             {
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
-            Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
-            return reports;
+            return finished;
         }
 
         class InlineContext : SynchronizationContext
@@ -164,6 +170,42 @@ namespace Zaldato.Tests
                 "      dummy_0 : BYTE; // Filling bytes for DWORD alignment\n" +
                 "      AdState : WORD; // Offset(XML/SCL): 0/4; XML Type: word\n",
                 Data(inputs));
+        }
+
+        [Fact]
+        public void ConversionsRunningAtOnceEachReportToTheirOwnCaller()
+        {
+            var inputs = new[] { "first", "second" }.Select(name => Path.Combine(folder, name + ".xml")).ToArray();
+            foreach (var input in inputs)
+                File.WriteAllText(input, Plant);
+            List<string> first = new List<string>(), second = new List<string>();
+            var secondStarted = new ManualResetEventSlim();
+
+            // The first run waits at its first report until the second run reports too.
+            var firstFinished = Start(inputs[0], Template, report => { first.Add(report); secondStarted.Wait(TimeSpan.FromSeconds(10)); });
+            var secondFinished = Start(inputs[1], Template, report => { second.Add(report); secondStarted.Set(); });
+
+            Assert.True(firstFinished.Wait(TimeSpan.FromSeconds(30)) && secondFinished.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal("--- Converter finished ---", first.Last());
+            Assert.Equal("--- Converter finished ---", second.Last());
+            Assert.Equal(first.Count, second.Count);
+        }
+
+        [Fact]
+        public void ASignalWithoutTypeIsSkippedAndTheBoolsAroundItKeepTheirBytes()
+        {
+            var block = new SclDataBlock();
+            block.AddSignal(new SclSignal { SignalName = "A", SignalType = "input", XmlDataType = "bit", SignalAccessPath = 0 });
+            block.AddSignal(new SclSignal { SignalName = "Lost", XmlDataType = "bit", SignalAccessPath = 0.1 });
+            block.AddSignal(new SclSignal { SignalName = "B", SignalType = "input", XmlDataType = "bit", SignalAccessPath = 1 });
+
+            var code = block.ToSclCode(false);
+
+            Assert.Equal(
+                "      A : BOOL; // Offset(XML/SCL): 0/0; XML Type: bit\n" +
+                "      B : BOOL; // Offset(XML/SCL): 1/1; XML Type: bit\n",
+                code.InputSignalCode);
+            Assert.Equal(2, code.InputCodeLength);
         }
 
         [Fact]

@@ -13,11 +13,12 @@ using SclStatus = SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode.SclStatus;
 namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter
 {
     /// <summary>
-    /// Runs the conversion on a BackgroundWorker and sends every message through one static
-    /// reporter that is shared by all runs.
+    /// Runs the conversion on a BackgroundWorker and sends every message through a static
+    /// reporter that each worker thread holds for itself, so runs at the same time keep apart.
     /// </summary>
     public static class SclCodeGenerator
     {
+        [ThreadStatic]
         private static Action<string> reportProgress;
 
         /// <summary>
@@ -33,8 +34,8 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter
         public static void GenerateCodeAsync(string inputFile, string outputDirectory, string templateFile,
                                          Action<string> reportProgressAction, bool useModuleNaming, Action onFinished)
         {
-            // The worker assigns this again before its first message, so each run reports through
-            // its own worker.
+            // This clears only the calling thread's reporter; the worker assigns its own before its
+            // first message, so each run reports through its own worker.
             reportProgress = null;
             var backgroundWorker = new BackgroundWorker();
             backgroundWorker.DoWork += BackgroundWorkerOnDoWork;

@@ -168,7 +168,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 // first, check valid SignalType
                 if (string.IsNullOrWhiteSpace(variable.SignalType))
                 {
-                    OnProgressChanged(string.Format("Error: Skipped Signal \"{0}\" because SignalType is not set", variable.SignalType));
+                    OnProgressChanged(string.Format("Error: Skipped Signal \"{0}\" because SignalType is not set", variable.SignalName));
                     continue; //not found
                 }
 
@@ -224,7 +224,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 for (int e = i - 1; e > -1; e--)
                 {
                     var s = signalList.ElementAt(e);
-                    if (s.SignalType.ToLower() == signal.SignalType.ToLower())
+                    if (s.SignalType?.ToLower() == signal.SignalType.ToLower())
                     {
                         previousSignal = s;
                         break;
