@@ -15,6 +15,7 @@ namespace Zaldato.Tests
         <Module systemTag=""M1"" displayName=""DIO"" moduleAddress="""">
           <Signal systemTag=""S1"" displayName=""Start"" signalType=""input"" signalAccessPath=""0.0"" dataType=""bit"" arrayElements="""" blockNumber="""" />
           <Signal systemTag=""S2"" displayName=""Speed"" signalType=""output"" signalAccessPath=""0"" dataType=""unsigned16"" displayMode=""hex"" />
+          <SignalAcyclic systemTag=""SA1"" displayName=""Ramp"" signalTypeAcyclic=""output"" signalAccessPath=""10"" signalAccessPathWrite=""10"" dataType=""word"" />
           <Property id=""1"" type=""19"" value=""AAAAAA=="" />
         </Module>
       </Device>
@@ -54,7 +55,9 @@ namespace Zaldato.Tests
 
             var newer = Xml.Replace(@"<Signal systemTag=""S1"" displayName=""Start"" signalType=""input"" signalAccessPath=""0.0"" dataType=""bit"" arrayElements="""" blockNumber="""" />",
                                     @"<Signal systemTag=""S3"" displayName=""Stop"" signalType=""input"" signalAccessPath=""0.1"" dataType=""bit"" />")
-                           .Replace(@"displayName=""Speed""", @"displayName=""Velocity""");
+                           .Replace(@"displayName=""Speed""", @"displayName=""Velocity"" arrayElements=""4"" blockNumber=""2""")
+                           .Replace(@"displayName=""DIO""", @"displayName=""DIO"" statusType=""1""")
+                           .Replace(@"signalAccessPathWrite=""10""", @"signalAccessPathWrite=""12"" displayMode=""bin""");
             data.Update(ProcessData.CreateProcessData(newer));
 
             Assert.Equal("S1", Assert.Single(removed).systemTag);
@@ -62,6 +65,12 @@ namespace Zaldato.Tests
             Assert.True(changed);
             Assert.Same(module, FirstModule(data));
             Assert.Equal(new[] { "S2:Velocity", "S3:Stop" }, module.Signal.Select(s => s.systemTag + ":" + s.displayName));
+            Assert.Equal("12", module.SignalAcyclic[0].signalAccessPathWrite);
+            // Values that the newer data sets are saved with it.
+            var saved = data.XML();
+            Assert.Contains(@"displayName=""Velocity"" signalType=""output"" signalAccessPath=""0"" dataType=""unsigned16"" arrayElements=""4"" displayMode=""hex"" blockNumber=""2""", saved);
+            Assert.Contains(@"signalAccessPathWrite=""12"" dataType=""word"" displayMode=""bin""", saved);
+            Assert.Contains(@"statusType=""1""", saved);
         }
 
         [Fact]
@@ -97,6 +106,10 @@ namespace Zaldato.Tests
             Assert.Equal(19, property.type);
             Assert.Equal("BQAAAA==", property.value);
             Assert.Equal(5u, property.Value);
+
+            // A type that Value does not read is taken over as it is.
+            property.Update(new Property { id = 2, type = 7, value = "AAAAAAAA8D8=" });
+            Assert.Equal((2u, 7, "AAAAAAAA8D8="), (property.id, property.type, property.value));
         }
 
         [Theory]

@@ -734,8 +734,11 @@ namespace Zaldato.XML.ProssesData {
                this.signalAccessPath = signal.signalAccessPath;
                this.dataType = signal.dataType;
                this.arrayElements = signal.arrayElements;
+               this.arrayElementsSpecified = signal.arrayElementsSpecified;
                this.displayMode = signal.displayMode;
+               this.displayModeSpecified = signal.displayModeSpecified;
                this.blockNumber = signal.blockNumber;
+               this.blockNumberSpecified = signal.blockNumberSpecified;
                this.opc = signal.opc;
 
             }

@@ -80,6 +80,7 @@ namespace Zaldato.XML.ProssesData {
                 this.moduleAddress = module.moduleAddress;
                 this.moduleAccessPath = module.moduleAccessPath;
                 this.statusType = module.statusType;
+                this.statusTypeSpecified = module.statusTypeSpecified;
             }
         }
         public event EventHandler<EventArgDevice<Property>> PropertyRemoved;

@@ -86,7 +86,9 @@ namespace Zaldato.XML.ProssesData {
 
         public void Update(Property property) {
             this.id = property.id;
-            this.Value = property.Value;
+            // The raw type and value are taken over, also for a type that Value does not read.
+            this.type = property.type;
+            this.value = property.value;
         }
 
         public Object ConvertToObject() {
@@ -450,10 +452,14 @@ namespace Zaldato.XML.ProssesData {
                 this.displayName = signal.displayName;
                 this.signalTypeAcyclic = signal.signalTypeAcyclic;
                 this.signalAccessPath = signal.signalAccessPath;
+                this.signalAccessPathWrite = signal.signalAccessPathWrite;
                 this.dataType = signal.dataType;
                 this.arrayElements = signal.arrayElements;
+                this.arrayElementsSpecified = signal.arrayElementsSpecified;
                 this.displayMode = signal.displayMode;
+                this.displayModeSpecified = signal.displayModeSpecified;
                 this.blockNumber = signal.blockNumber;
+                this.blockNumberSpecified = signal.blockNumberSpecified;
                 this.opc = signal.opc;
             }
         }
