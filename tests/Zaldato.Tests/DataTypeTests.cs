@@ -21,6 +21,7 @@ namespace Zaldato.Tests
             Assert.Equal("1f", SignalType.ToString(SignalDataType.unsigned16, word, SignalDisplayMode.hex, false));
             Assert.Equal(word, SignalType.ToObject(SignalDataType.unsigned16, "1F", SignalDisplayMode.hex));
             Assert.Equal(new byte[] { 0x1F, 0x00 }, SignalType.GetBytes(word));
+            Assert.Equal("18446744073709551615", SignalType.ToString(SignalDataType.unsigned64, ulong.MaxValue, SignalDisplayMode.dec));
         }
 
         [Fact]

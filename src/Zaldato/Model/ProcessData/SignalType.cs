@@ -347,7 +347,7 @@ namespace Zaldato.Model.ProcessData
 				else if (t == typeof(int))
 					strConvert = Convert.ToString((int)data, iBase);
 				else if (t == typeof(ulong))
-					strConvert = Convert.ToString((long)(ulong)data, iBase);
+					strConvert = iBase == 10 ? ((ulong)data).ToString() : Convert.ToString((long)(ulong)data, iBase);
 				else if (t == typeof(long))
 					strConvert = Convert.ToString((long)data, iBase);
 				else if (t == typeof(float))
