@@ -111,7 +111,7 @@ namespace SYCON.net_XML_to_Siemens_SCL_Converter
                 if (value != logMessages)
                 {
                     logMessages = value;                    
-                    RaisePropertyChanged("LogLines");
+                    RaisePropertyChanged("LogMessages");
                 }
             }
         }
