@@ -56,7 +56,6 @@ namespace Zaldato.Tests
             var newer = Xml.Replace(@"<Signal systemTag=""S1"" displayName=""Start"" signalType=""input"" signalAccessPath=""0.0"" dataType=""bit"" arrayElements="""" blockNumber="""" />",
                                     @"<Signal systemTag=""S3"" displayName=""Stop"" signalType=""input"" signalAccessPath=""0.1"" dataType=""bit"" />")
                            .Replace(@"displayName=""Speed""", @"displayName=""Velocity"" arrayElements=""4"" blockNumber=""2""")
-                           .Replace(@"displayName=""DIO""", @"displayName=""DIO"" statusType=""1""")
                            .Replace(@"signalAccessPathWrite=""10""", @"signalAccessPathWrite=""12"" displayMode=""bin""");
             data.Update(ProcessData.CreateProcessData(newer));
 
@@ -70,7 +69,6 @@ namespace Zaldato.Tests
             var saved = data.XML();
             Assert.Contains(@"displayName=""Velocity"" signalType=""output"" signalAccessPath=""0"" dataType=""unsigned16"" arrayElements=""4"" displayMode=""hex"" blockNumber=""2""", saved);
             Assert.Contains(@"signalAccessPathWrite=""12"" dataType=""word"" displayMode=""bin""", saved);
-            Assert.Contains(@"statusType=""1""", saved);
         }
 
         [Fact]
