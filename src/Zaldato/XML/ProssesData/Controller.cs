@@ -97,12 +97,12 @@ namespace Zaldato.XML.ProssesData {
 
         public event EventHandler<EventArgDevice<Device>> DeviceRemoved;
 
-        public void Remove(Device[] adapters) {
-            if (adapters.Length > 0) {
-                this.Device = this.Device.Except(adapters).ToArray();
+        public void Remove(Device[] devices) {
+            if (devices.Length > 0) {
+                this.Device = this.Device.Except(devices).ToArray();
 
                 if (this.DeviceRemoved != null)
-                    this.DeviceRemoved(this, new EventArgDevice<Device>(adapters));
+                    this.DeviceRemoved(this, new EventArgDevice<Device>(devices));
             }
         }
 

@@ -12,7 +12,7 @@ namespace Zaldato.XML.ProssesData {
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "x-schema:ProcessDataSchema.xml", IsNullable = false)]
     public class Module {
 
-        private Module[] module1Field;
+        private Module[] subModuleField;
 
         private Signal[] signalField;
 
@@ -162,13 +162,13 @@ namespace Zaldato.XML.ProssesData {
         [System.Xml.Serialization.XmlElementAttribute("Module")]
         public Module[] SubModule {
             get {
-                if (this.module1Field == null) {
+                if (this.subModuleField == null) {
                     return new Module[] { };
                 }
-                return this.module1Field;
+                return this.subModuleField;
             }
             set {
-                this.module1Field = value;
+                this.subModuleField = value;
             }
         }
 

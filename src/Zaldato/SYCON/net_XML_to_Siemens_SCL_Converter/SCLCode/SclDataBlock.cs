@@ -127,11 +127,11 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
             {
                 // Status.ToSclCode receives a copy of the struct, so the lengths it raises there
                 // do not flow back; only the returned totals are added here.
-                var inOuSignals2 = Status.ToSclCode(inOutSignals);
-                inOutSignals.InputSignalCode += inOuSignals2.InputSignalCode;
-                inOutSignals.InputCodeLength += inOuSignals2.InputCodeLength;
-                inOutSignals.OutputSignalCode += inOuSignals2.OutputSignalCode;
-                inOutSignals.OutputCodeLength += inOuSignals2.OutputCodeLength;
+                var statusSignals = Status.ToSclCode(inOutSignals);
+                inOutSignals.InputSignalCode += statusSignals.InputSignalCode;
+                inOutSignals.InputCodeLength += statusSignals.InputCodeLength;
+                inOutSignals.OutputSignalCode += statusSignals.OutputSignalCode;
+                inOutSignals.OutputCodeLength += statusSignals.OutputCodeLength;
             }
 
             return inOutSignals;
@@ -273,7 +273,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 return;
 
             var hasInputs = false;
-            var HasOutputs = false;
+            var hasOutputs = false;
 
             foreach (var s in Status.SignalList)
             {
@@ -283,14 +283,14 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                         hasInputs = true;
                         break;
                     case "output":
-                        HasOutputs = true;
+                        hasOutputs = true;
                         break;
                     default:
                         break;
                 }
                 // The scan stops as soon as both kinds have been seen.
                 if (hasInputs)
-                    if (HasOutputs)
+                    if (hasOutputs)
                         break;
             }
 
@@ -305,7 +305,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                 }
             }
 
-            if (HasOutputs)
+            if (hasOutputs)
             {
                 var offset = (int)(inputOutputSignals.OutputCodeLength % 4); // for a nice even Signal-Length DWORD-align the Signal-Length
 
