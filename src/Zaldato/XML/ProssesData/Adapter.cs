@@ -88,9 +88,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Property[] objColl) {
             if (objColl.Length > 0) {
-                this.Property = (from e in this.Property.Union(objColl)
-                                 select e
-                                ).ToArray();
+                this.Property = this.Property.Union(objColl).ToArray();
                 var handler = this.PropertyAdded;
                 if (handler != null) {
                     handler(this, new EventArgDevice<Property>(objColl));
@@ -114,9 +112,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Channel[] objColl) {
             if (objColl.Length > 0) {
-                this.Channel = (from e in this.Channel.Union(objColl)
-                                 select e
-                                ).ToArray();
+                this.Channel = this.Channel.Union(objColl).ToArray();
                 var handler = this.ChannelAdded;
                 if (handler != null) {
                     handler(this, new EventArgDevice<Channel>(objColl));
@@ -140,9 +136,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Module[] objColl) {
             if (objColl.Length > 0) {
-                this.Module = (from e in this.Module.Union(objColl)
-                                 select e
-                                ).ToArray();
+                this.Module = this.Module.Union(objColl).ToArray();
                 var handler = this.ModuleAdded;
                 if (handler != null) {
                     handler(this, new EventArgDevice<Module>(objColl));

@@ -88,7 +88,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Property[] objColl) {
             if(objColl.Length > 0) {
-                this.Property = (from m in this.Property.Union(objColl) select m).ToArray();
+                this.Property = this.Property.Union(objColl).ToArray();
 
                 if (this.PropertyAdded != null)
                     this.PropertyAdded(this, new EventArgDevice<Property>(objColl));
@@ -110,7 +110,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Device[] device) {
             if (device.Length > 0) {
-                this.Device = (from m in this.Device.Union(device) select m).ToArray();
+                this.Device = this.Device.Union(device).ToArray();
 
                 if (this.DeviceAdded != null)
                     this.DeviceAdded(this, new EventArgDevice<Device>(device));
@@ -352,7 +352,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Property[] objColl) {
             if (objColl.Length > 0) {
-                this.Property = (from m in this.Property.Union(objColl) select m).ToArray();
+                this.Property = this.Property.Union(objColl).ToArray();
 
                 if (this.PropertyAdded != null)
                     this.PropertyAdded(this, new EventArgDevice<Property>(objColl));
@@ -374,7 +374,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Add(Channel[] objColl) {
             if (objColl.Length > 0) {
-                this.Channel = (from m in this.Channel.Union(objColl) select m).ToArray();
+                this.Channel = this.Channel.Union(objColl).ToArray();
 
                 if (this.ChannelAdded != null)
                     this.ChannelAdded(this, new EventArgDevice<Channel>(objColl));

@@ -444,11 +444,11 @@ namespace Zaldato.XML.ProssesData {
 
         public void Update(SignalAcyclic signal) {
             if (this.systemTag== signal.systemTag) {
-                this.Remove((from ni in this.Property.Except(signal.Property).ToArray() select ni).ToArray());
-                foreach(var ni in (from ni in this.Property.Intersect(signal.Property) select ni).ToList()) {
-                    ni.Update((from mi in signal.Property where mi.GetHashCode() == ni.GetHashCode()select mi).First());
+                this.Remove(this.Property.Except(signal.Property).ToArray());
+                foreach(var property in this.Property.Intersect(signal.Property).ToList()) {
+                    property.Update((from m in signal.Property where m.GetHashCode() == property.GetHashCode() select m).First());
                 }
-                this.Add((from ni in signal.Property.Except(this.Property).ToArray() select ni).ToArray());
+                this.Add(signal.Property.Except(this.Property).ToArray());
                 this.displayName = signal.displayName;
                 this.signalTypeAcyclic = signal.signalTypeAcyclic;
                 this.signalAccessPath = signal.signalAccessPath;
@@ -466,7 +466,7 @@ namespace Zaldato.XML.ProssesData {
 
         public void Remove(Property[] objColl) {
             if (objColl.Length > 0) {
-                this.Property = (from ni in this.Property.Except(objColl) select ni).ToArray();
+                this.Property = this.Property.Except(objColl).ToArray();
                 PropertyRemoved?.Invoke(this, new EventArgDevice<Property>(objColl));
             }
         }
@@ -474,7 +474,7 @@ namespace Zaldato.XML.ProssesData {
         public void Add(Property[] objColl) {
             if (objColl.Length > 0)
             {
-                this.Property = (from ni in this.Property.Union(objColl) select ni).ToArray();
+                this.Property = this.Property.Union(objColl).ToArray();
                 PropertyAdded?.Invoke(this, new EventArgDevice<Property>(objColl));
             }
         }
