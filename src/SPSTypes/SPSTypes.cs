@@ -1,4 +1,3 @@
-using SPSTypes;
 using System;
 namespace SPSTypes
 {
@@ -256,7 +255,7 @@ namespace SPSTypes
 					// check for overflow
 					for (int i = ByteSize; i < arr.GetLength(0); i++)
 					{
-						if (arr[i] != (byte)0)
+						if (arr[i] != 0)
 						{
 							throw new Exception(strText);
 						}

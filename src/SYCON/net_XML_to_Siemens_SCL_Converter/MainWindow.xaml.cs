@@ -26,7 +26,7 @@ namespace SYCON.net_XML_to_Siemens_SCL_Converter
                 };
             }
 
-            string lang = SYCON.net_XML_to_Siemens_SCL_Converter.Properties.Settings.Default.Language;
+            string lang = Settings.Default.Language;
             // "default" keeps the system's UI culture.
             if("default" != lang)
                 CultureManager.UICulture = new System.Globalization.CultureInfo(lang);

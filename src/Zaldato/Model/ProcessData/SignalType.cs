@@ -172,7 +172,7 @@ namespace Zaldato.Model.ProcessData
 				case SignalDataType.bit:
 					// For bit, bitOffset selects a bit within data[0] only; the rest of the array
 					// is not read.
-					return Convert.ToBoolean(SignalType.isBitSet(data[0], bitOffset));
+					return SignalType.isBitSet(data[0], bitOffset);
 				case SignalDataType.@byte:
 				case SignalDataType.unsigned8:
 					return SPSTypeConverter.To<UInt8>(data);

@@ -489,8 +489,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter
         {
             // Each invalid character is removed, e.g. "A/B:C" becomes "ABC" on Windows. A name
             // made only of such characters becomes empty.
-            var escapedFileName = Path.GetInvalidFileNameChars().Aggregate(fileName, (current, c) => current.Replace(c.ToString(), String.Empty));
-            return escapedFileName;
+            return Path.GetInvalidFileNameChars().Aggregate(fileName, (current, c) => current.Replace(c.ToString(), String.Empty));
         }
 
         /// <summary>
@@ -521,12 +520,11 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter
             // Matching is an exact, case-sensitive string comparison. The result is always a new
             // object, and its list is empty if nothing matches. Status signals carry no module
             // name.
-            var sclStatus = new SclStatus
+            return new SclStatus
                                 {
                                     SignalList = status.Signal.Where(currentSignal => currentSignal.nodeReference == nodeReference).
                                                            Select(currentSignal => ConvertXmlSignalToSclSignal(currentSignal, null)).ToList()
                                 };
-            return sclStatus;
         }
 
         /// <summary>

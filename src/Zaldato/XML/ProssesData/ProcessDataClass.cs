@@ -107,10 +107,9 @@ namespace Zaldato.XML.ProssesData {
 
         public CommunicationDevice[] CommunicationDevices {
             get  {
-                var dev1 = from c in this.Controller select (CommunicationDevice)(new CommunicationDeviceController(c));
-                var dev2 = from a in this.Adapter select (CommunicationDevice)(new CommunicationDeviceAdapter(a));
-                var comDev = dev1.Union(dev2);
-                return comDev.ToArray();
+                var controllers = from c in this.Controller select (CommunicationDevice)(new CommunicationDeviceController(c));
+                var adapters = from a in this.Adapter select (CommunicationDevice)(new CommunicationDeviceAdapter(a));
+                return controllers.Union(adapters).ToArray();
             }           
         }
 

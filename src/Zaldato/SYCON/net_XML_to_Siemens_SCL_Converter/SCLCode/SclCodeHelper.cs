@@ -112,8 +112,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
 
             for (; fillByteCounter < amount; fillByteCounter++)// go on(!) counting
             {
-                var newLine = string.Format("      dummy_{0} : BYTE; // {1}{2}", fillByteCounter, comment, Environment.NewLine);
-                output += newLine;
+                output += string.Format("      dummy_{0} : BYTE; // {1}{2}", fillByteCounter, comment, Environment.NewLine);
             }
             return output;
         }
@@ -301,7 +300,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
 
             if (sclDataType.StartsWith("ARRAY"))
             {
-                signalLength = (double)SclCodeHelper.ExctractArrayLength(sclDataType);
+                signalLength = SclCodeHelper.ExctractArrayLength(sclDataType);
                 return;
             }
 

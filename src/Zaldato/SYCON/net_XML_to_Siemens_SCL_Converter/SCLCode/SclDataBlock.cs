@@ -115,7 +115,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
         {
             // The counter is shared by every fill-byte generator in this conversion so that dummy_
             // names stay unique across inputs, outputs and status alignment.
-            var fillByteCounter = new UInt32(); // how many fill bytes do we need?
+            uint fillByteCounter = 0; // how many fill bytes do we need?
             // Create SCL-Code for Signal-Lists from Datablock
             var inOutSignals = GetCodeForSignalList(DataBlockSignals, useModuleNames, ref fillByteCounter);
 
@@ -179,8 +179,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                     case "input":
                         AllignCode(ref inOutSignals.InputSignalCode, ref inOutSignals.InputCodeLength, ref fillByteCounter, nextOffsetInput, variable, signalList, i);
 
-                        var inputCode = variable.ToSclCode(useModuleName, inOutSignals.InputCodeLength);
-                        inOutSignals.InputSignalCode += inputCode;
+                        inOutSignals.InputSignalCode += variable.ToSclCode(useModuleName, inOutSignals.InputCodeLength);
                         // A BOOL adds 0.1, so eight consecutive BOOLs in one byte raise the length
                         // from 3.0 to about 3.8, and the next BOOL stays in the same byte.
                         inOutSignals.InputCodeLength += variable.SignalLength;
@@ -193,8 +192,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
                     case "output":
                         AllignCode(ref inOutSignals.OutputSignalCode, ref inOutSignals.OutputCodeLength, ref fillByteCounter, nextOffsetOutput, variable, signalList, i);
 
-                        var outputCode = variable.ToSclCode(useModuleName, inOutSignals.OutputCodeLength);
-                        inOutSignals.OutputSignalCode += outputCode;
+                        inOutSignals.OutputSignalCode += variable.ToSclCode(useModuleName, inOutSignals.OutputCodeLength);
                         inOutSignals.OutputCodeLength += variable.SignalLength;
 
                         nextOffsetOutput = variable.SignalLength + variable.SignalAccessPath;
@@ -218,7 +216,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
             if (signal.SignalLength < 1 && signal.SignalLength > 0 && signalCodeLength != (int)signalCodeLength)
             {
                 // we have reached a bool value
-                var previousSignal = (SclSignal)null;
+                SclSignal previousSignal = null;
                 // This searches back for the nearest earlier signal of the same type. If there is
                 // none, previousSignal stays null and the access on the next statement throws.
                 for (int e = i - 1; e > -1; e--)
@@ -253,7 +251,7 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
             {
                 signalCode += SclCodeHelper.GenerateFillBytes(fillByteAmount, "Because of gaps between Signals", ref fillByteCounter);
 
-                signalCodeLength += (uint)fillByteAmount;
+                signalCodeLength += fillByteAmount;
             }
 
             // Only multi-byte types are aligned. The odd remainder is added, so 5 becomes 6.
@@ -300,8 +298,8 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
 
                 if (offset != 0)
                 {
-                    inputOutputSignals.InputSignalCode += SclCodeHelper.GenerateFillBytes(4 - (int)offset, "Filling bytes for DWORD alignment", ref fillByteCounter);
-                    inputOutputSignals.InputCodeLength += (uint)(4 - offset);
+                    inputOutputSignals.InputSignalCode += SclCodeHelper.GenerateFillBytes(4 - offset, "Filling bytes for DWORD alignment", ref fillByteCounter);
+                    inputOutputSignals.InputCodeLength += 4 - offset;
                 }
             }
 
@@ -311,9 +309,9 @@ namespace Zaldato.SYCON.net_XML_to_Siemens_SCL_Converter.SCLCode
 
                 if (offset != 0)
                 {
-                    inputOutputSignals.OutputSignalCode += SclCodeHelper.GenerateFillBytes(4 - (int)offset, "Filling bytes for DWORD alignment", ref fillByteCounter);
+                    inputOutputSignals.OutputSignalCode += SclCodeHelper.GenerateFillBytes(4 - offset, "Filling bytes for DWORD alignment", ref fillByteCounter);
 
-                    inputOutputSignals.OutputCodeLength += (uint)(4 - offset);
+                    inputOutputSignals.OutputCodeLength += 4 - offset;
                 }
             }
         }
